@@ -94,10 +94,6 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
         myMessage.IsBodyHtml = true;
 
         SmtpClient smtp = new SmtpClient();
-        smtp.Host = "smtp.gmail.com";
-        smtp.Port = 587;
-        smtp.Credentials = new System.Net.NetworkCredential("noreply@castingsite.example", "SMTP_PASSWORD_PLACEHOLDER");
-        smtp.EnableSsl = true;
         smtp.Send(myMessage);
         sr.Dispose();
         TextBox3.Text = "";

@@ -93,10 +93,6 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
         myMessage.IsBodyHtml = true;
 
         SmtpClient smtp = new SmtpClient();
-        smtp.Host = "smtp.gmail.com";
-        smtp.Port = 587;
-        smtp.Credentials = new System.Net.NetworkCredential("noreply@castingsite.example", "SMTP_PASSWORD_PLACEHOLDER");
-        smtp.EnableSsl = true;
         smtp.Send(myMessage);
         sr.Dispose();
         TextBox3.Text = "";
