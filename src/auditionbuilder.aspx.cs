@@ -20,7 +20,7 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
     {
         AP.user_name = TextBox1.Text;
         AP.password = TextBox2.Text;
-        if (AP.user_name == "admin" && AP.password == "admin123")
+        if (AP.user_name == "admin" && AP.password == System.Configuration.ConfigurationManager.AppSettings["AdminPassword"])
         {
             Session["username"] = "Admin";
             Response.Redirect("~/Admin/viewdirectors.aspx");
@@ -81,6 +81,7 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
 
         //Read complete file from FileSystem
         string readFile = sr.ReadToEnd();
+        sr.Dispose();
         string StrContent = "";
         //Take a string as a buffer which will be used to send mail
         StrContent = readFile;
@@ -95,7 +96,6 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
 
         SmtpClient smtp = new SmtpClient();
         smtp.Send(myMessage);
-        sr.Dispose();
         TextBox3.Text = "";
         Label6.Visible = true;
         Label6.Text = "Username & Password Send to your EmailId";

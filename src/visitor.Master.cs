@@ -20,7 +20,7 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
     {
         AP.user_name = TextBox1.Text;
         AP.password = TextBox2.Text;
-        if (AP.user_name == "Admin" && AP.password == "admin123")
+        if (AP.user_name == "Admin" && AP.password == System.Configuration.ConfigurationManager.AppSettings["AdminPassword"])
         {
             Session["username"] = "Admin";
             Response.Redirect("~/Admin/Home.aspx");
@@ -80,6 +80,7 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
 
         //Read complete file from FileSystem
         string readFile = sr.ReadToEnd();
+        sr.Dispose();
         string StrContent = "";
         //Take a string as a buffer which will be used to send mail
         StrContent = readFile;
@@ -94,7 +95,6 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
 
         SmtpClient smtp = new SmtpClient();
         smtp.Send(myMessage);
-        sr.Dispose();
         TextBox3.Text = "";
         Label6.Visible = true;
         Label6.Text = "Username & Password Send to your EmailId";
