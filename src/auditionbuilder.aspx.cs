@@ -55,8 +55,7 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
     protected void Button3_Click(object sender, EventArgs e)
     {
         AP.email_id = TextBox3.Text;
-        DataTable dt1 = new DataTable();
-        dt1 = AP.CheckEmail(AP);
+        DataTable dt1 = AP.CheckEmail(AP);
         Session["FData"] = dt1;
         if (dt1.Rows.Count > 0)
         {
@@ -75,8 +74,7 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
     private void SendMail()
     {
         
-        DataTable dt = new DataTable();
-        dt = (DataTable)Session["FData"];
+        DataTable dt = (DataTable)Session["FData"];
         StreamReader sr = new StreamReader(Server.MapPath("Mail.htm"));
 
         //Read complete file from FileSystem
@@ -91,7 +89,7 @@ public partial class Visitor_auditionbuilder : System.Web.UI.Page
         myMessage.From = new MailAddress("noreply@castingsite.example");
         myMessage.To.Add(TextBox3.Text);
         myMessage.Subject = "Your Account Details";
-        myMessage.Body = StrContent.ToString();
+        myMessage.Body = StrContent;
         myMessage.IsBodyHtml = true;
 
         SmtpClient smtp = new SmtpClient();

@@ -54,8 +54,7 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
     protected void Button3_Click(object sender, EventArgs e)
     {
         AP.email_id = TextBox3.Text;
-        DataTable dt1 = new DataTable();
-        dt1 = AP.CheckEmail(AP);
+        DataTable dt1 = AP.CheckEmail(AP);
         Session["FData"] = dt1;
         if (dt1.Rows.Count > 0)
         {
@@ -74,8 +73,7 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
     private void SendMail()
     {
 
-        DataTable dt = new DataTable();
-        dt = (DataTable)Session["FData"];
+        DataTable dt = (DataTable)Session["FData"];
         StreamReader sr = new StreamReader(Server.MapPath("Mail.htm"));
 
         //Read complete file from FileSystem
@@ -90,7 +88,7 @@ public partial class Visitor_visitor : System.Web.UI.MasterPage
         myMessage.From = new MailAddress("noreply@castingsite.example");
         myMessage.To.Add(TextBox3.Text);
         myMessage.Subject = "Your Account Details";
-        myMessage.Body = StrContent.ToString();
+        myMessage.Body = StrContent;
         myMessage.IsBodyHtml = true;
 
         SmtpClient smtp = new SmtpClient();
